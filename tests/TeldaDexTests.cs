@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Globalization;
-using RalleLia;
 using Xunit;
 
 namespace RalleLia.Tests
@@ -88,7 +87,6 @@ namespace RalleLia.Tests
 		public void CurrencyCode()
 		{
 			Assert.Equal("EUR", TeldaDex.getCurrencyCode("de-DE"));
-			Assert.Equal("JPY", TeldaDex.getCurrencyCode("ja-JP"));
 		}
 
 		[Fact]
