@@ -85,7 +85,7 @@ namespace RalleLia
 						// A DBNull or empty cell gives "" here and is skipped, so it stays null in
 						// the new string column.
 						if (dr[strColumnName].ToString() != "")
-							dr[newColName] =   getLocalizedDate(Locale, DateTime.Parse(dr[strColumnName].ToString()));
+							dr[newColName] =   DateTime.TryParse(dr[strColumnName].ToString(), out DateTime dtValue) ? getLocalizedDate(Locale, dtValue) : dr[strColumnName].ToString();
 					}
 
 					// The original has to be removed before the rename, since two columns in one
@@ -174,7 +174,7 @@ namespace RalleLia
 					foreach (DataRow dr in Table.Rows) 
 					{
 						if (dr[strColumnName].ToString() != "")
-							dr[newColName] =   getLocalizedDateTime(Locale, DateTime.Parse(dr[strColumnName].ToString()));
+							dr[newColName] =   DateTime.TryParse(dr[strColumnName].ToString(), out DateTime dtValue) ? getLocalizedDateTime(Locale, dtValue) : dr[strColumnName].ToString();
 					}
 
 					Table.Columns.Remove(strColumnName);
@@ -193,10 +193,9 @@ namespace RalleLia
 
 			try
 			{
-				DateTime dtDate   = DateTime.Parse(LocalizedDateTime, getCultureInfo(Locale));
-				// Unlike getDateTimeValue's date-only sibling, this converts to UTC. A parsed
-				// value of unspecified kind is taken as local time, so the result moves by the
-				// server's UTC offset.
+				DateTime dtDate   = DateTime.Parse(LocalizedDateTime, getCultureInfo(Locale), System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal);
+				// This converts to UTC. Text without an offset is taken as UTC, so like the
+				// date-only sibling it keeps its clock time whatever the server's time zone.
 				return dtDate.ToUniversalTime().ToString(System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
@@ -262,7 +261,7 @@ namespace RalleLia
 					foreach (DataRow dr in Table.Rows) 
 					{
 						if (dr[strColumnName].ToString() != "")
-							dr[newColName] =   getLocalizedInteger(Locale, System.Convert.ToInt32(dr[strColumnName].ToString()));
+							dr[newColName] =   int.TryParse(dr[strColumnName].ToString(), out int intValue) ? getLocalizedInteger(Locale, intValue) : dr[strColumnName].ToString();
 					}
 
 					Table.Columns.Remove(strColumnName);
@@ -308,7 +307,7 @@ namespace RalleLia
 					foreach (DataRow dr in Table.Rows) 
 					{
 						if (dr[strColumnName].ToString() != "")
-							dr[newColName] =   getLocalizedDecimal(Locale, System.Convert.ToDouble(dr[strColumnName].ToString()));
+							dr[newColName] =   double.TryParse(dr[strColumnName].ToString(), out double doubleValue) ? getLocalizedDecimal(Locale, doubleValue) : dr[strColumnName].ToString();
 					}
 
 					Table.Columns.Remove(strColumnName);

@@ -79,8 +79,19 @@ namespace RalleLia.Tests
 		[Fact]
 		public void DateTimeValueIsUtc()
 		{
-			string strExpected = dtSample.ToUniversalTime().ToString(CultureInfo.InvariantCulture);
-			Assert.Equal(strExpected, TeldaDex.getDateTimeValue("de-DE", "09.03.2024 14:05"));
+			// The clock time is kept on a server outside UTC too.
+			string strZone = Environment.GetEnvironmentVariable("TZ");
+			Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+			TimeZoneInfo.ClearCachedData();
+			try
+			{
+				Assert.Equal("03/09/2024 14:05:00", TeldaDex.getDateTimeValue("de-DE", "09.03.2024 14:05"));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("TZ", strZone);
+				TimeZoneInfo.ClearCachedData();
+			}
 		}
 
 		[Fact]
