@@ -18,8 +18,7 @@ namespace RalleLia
 				return  new System.Globalization.CultureInfo("");
 			else
 			{
-				System.Globalization.CultureInfo cul = new System.Globalization.CultureInfo(Locale);
-				return cul;
+				return new System.Globalization.CultureInfo(Locale);
 			}
 		}
 
@@ -28,11 +27,8 @@ namespace RalleLia
 		//**************************************
 		private static string getDefaultDateFormat()
 		{
-			string strFormat = "";
 			System.Globalization.CultureInfo cul = new System.Globalization.CultureInfo("");
-			strFormat = cul.DateTimeFormat.ShortDatePattern ;
-			cul = null;
-			return strFormat;
+			return cul.DateTimeFormat.ShortDatePattern;
 		}
 
 		public static string getDateFormat(string Locale) 
@@ -41,11 +37,8 @@ namespace RalleLia
 				return getDefaultDateFormat();
 			else
 			{
-				string strFormat = "";
 				System.Globalization.CultureInfo cul = new System.Globalization.CultureInfo(Locale);
-				strFormat = cul.DateTimeFormat.ShortDatePattern ;
-				cul = null;
-				return strFormat;
+				return cul.DateTimeFormat.ShortDatePattern;
 			}
 		}
 		public static string getLocalizedDate(string Locale, DateTime Value)
@@ -125,11 +118,8 @@ namespace RalleLia
 		//**************************************
 		private static string getDefaultDateTimeFormat()
 		{
-			string strFormat = "";
 			System.Globalization.CultureInfo cul = new System.Globalization.CultureInfo("");
-			strFormat = cul.DateTimeFormat.ShortDatePattern + " " + cul.DateTimeFormat.ShortTimePattern ;
-			cul = null;
-			return strFormat;
+			return cul.DateTimeFormat.ShortDatePattern + " " + cul.DateTimeFormat.ShortTimePattern;
 		}
 
 		public static string getDateTimeFormat(string Locale) 
@@ -138,11 +128,8 @@ namespace RalleLia
 				return getDefaultDateTimeFormat();
 			else
 			{
-				string strFormat = "";
 				System.Globalization.CultureInfo cul = new System.Globalization.CultureInfo(Locale);
-				strFormat = cul.DateTimeFormat.ShortDatePattern + " " + cul.DateTimeFormat.ShortTimePattern ;
-				cul = null;
-				return strFormat;
+				return cul.DateTimeFormat.ShortDatePattern + " " + cul.DateTimeFormat.ShortTimePattern;
 			}
 		}
 		public static string getLocalizedDateTime(string Locale, DateTime Value)
