@@ -181,9 +181,9 @@ namespace RalleLia
 			try
 			{
 				DateTime dtDate   = DateTime.Parse(LocalizedDateTime, getCultureInfo(Locale), System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal);
-				// This converts to UTC. Text without an offset is taken as UTC, so like the
+				// The parse converts to UTC. Text without an offset is taken as UTC, so like the
 				// date-only sibling it keeps its clock time whatever the server's time zone.
-				return dtDate.ToUniversalTime().ToString(System.Globalization.CultureInfo.InvariantCulture);
+				return dtDate.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{
@@ -204,7 +204,7 @@ namespace RalleLia
 				// culture such as "en", or the invariant culture for "", makes RegionInfo throw,
 				// and that yields "".
 				System.Globalization.RegionInfo ri = new RegionInfo(new System.Globalization.CultureInfo(cul.Name).LCID);
-				return ri.ISOCurrencySymbol.ToString();
+				return ri.ISOCurrencySymbol;
 			}
 			catch (Exception)
 			{
