@@ -313,14 +313,12 @@ namespace RalleLia
 			if (LocalizedValue.ToString() == "") return LocalizedValue;
 			
 			object valueGet = LocalizedValue;
-			double doubleVal  = 0.0;
 
 			try
 			{
 				// The parse uses the locale's separators, but ToString() writes the result in the
 				// thread's current culture, not the invariant one.
-				doubleVal = double.Parse(LocalizedValue.ToString(), getCultureInfo(Locale));
-				valueGet = doubleVal.ToString();
+				valueGet = double.Parse(LocalizedValue.ToString(), getCultureInfo(Locale)).ToString();
 			}
 			catch (Exception)
 			{
@@ -329,7 +327,7 @@ namespace RalleLia
 				// culture.
 				try
 				{
-					doubleVal = System.Convert.ToDouble(LocalizedValue.ToString());
+					System.Convert.ToDouble(LocalizedValue.ToString());
 					valueGet = LocalizedValue;
 				}
 				catch (Exception)
